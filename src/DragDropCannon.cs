@@ -60,6 +60,7 @@ public class DragDropCannon : MonoBehaviour {
 			}
 		}
 		CheckPanel();
+		StartCoroutine(EarnCoin_CR());
 	}
 
 	public void OpenScene(){
@@ -175,6 +176,7 @@ public class DragDropCannon : MonoBehaviour {
 					Transform go = Instantiate(hits[i].collider.gameObject.GetComponent<Spawner>().Item);
 					go.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x,Input.mousePosition.y,10));
 					currentObject = go.gameObject;
+					go.GetComponent<Unit>().spawnerObject = hits[i].collider.gameObject;
 				}
 
 				if(hits[i].collider.gameObject.GetComponent<Star>() != null){

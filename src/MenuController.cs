@@ -19,7 +19,6 @@ public class MenuController : MonoBehaviour
         {
             PlayerPrefs.SetInt("Music", 1);
             PlayerPrefs.SetInt("Sound", 1);
-            PlayerPrefs.SetInt("First", 1);
         }
 
         if (GameObject.Find("MusicManager") != null)
