@@ -39,13 +39,13 @@ public class StoreController : MonoBehaviour {
 	public void CheckButtons () {
 		for (int i = 0; i < innerPanel.transform.childCount; i++) {
 			GameObject tempUnit=innerPanel.GetChild(i).gameObject;
-			if (tempUnit.GetComponent<StoreUnit>().priceHP <= playerCoin) {
+			if (tempUnit.GetComponent<StoreUnit>().priceHP <= playerCoin && tempUnit.GetComponent<StoreUnit>().targetHp < tempUnit.GetComponent<StoreUnit>().maxHp) {
 				tempUnit.transform.GetChild(1).GetChild(2).GetComponent<Button>().interactable = true;
 			}
 			else {
 				tempUnit.transform.GetChild(1).GetChild(2).GetComponent<Button>().interactable = false;
 			}
-			if (tempUnit.GetComponent<StoreUnit>().priceRATE <= playerCoin) {
+			if (tempUnit.GetComponent<StoreUnit>().priceRATE <= playerCoin && tempUnit.GetComponent<StoreUnit>().targetRate > tempUnit.GetComponent<StoreUnit>().maxRate) {
 				tempUnit.transform.GetChild(2).GetChild(2).GetComponent<Button>().interactable = true;
 			}
 			else {

@@ -306,7 +306,7 @@ namespace UnityEngine
 			}
 			if (method == null) return;
 			try { method.Invoke(target, args); }
-			catch (TargetInvocationException e) { Console.WriteLine("Exception: " + e.InnerException); }
+			catch (TargetInvocationException e) { Console.WriteLine($"{e.InnerException.GetType().Name} in {type.Name}.{message}: {e.InnerException.Message}"); }
 		}
 
 		public static void LoadScene(int index) => Build(scenes[index].name, scenes[index].build);
