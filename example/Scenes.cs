@@ -99,8 +99,7 @@ public static class Scenes
 		GameObject canvas = Make("Canvas");
 		Menu menu = canvas.AddComponent<Menu>();
 		MenuController controller = canvas.AddComponent<MenuController>();
-		menu.SoundAndMusic = sm;
-		menu.Play = Press("Play", canvas.transform, menu.PlayButton);
+		Press("Play", canvas.transform, menu.PlayButton);
 		Press("Store", canvas.transform, menu.Store);
 		controller.musicPassiveObject = Picture("MusicOff", Press("Music", canvas.transform, controller.ChangeMusicSetting).transform).gameObject;
 		controller.soundPassiveObject = Picture("SoundOff", Press("Sound", canvas.transform, controller.ChangeSoundSetting).transform).gameObject;
@@ -266,7 +265,6 @@ public static class Scenes
 		game.coinText = Make("Coins", null, -8, 5).AddComponent<Text>();
 		GameObject backgrounds = Make("BG_Types");
 		for (int i = 1; i <= 3; i++) Make("BG" + i, backgrounds.transform).AddComponent<SpriteRenderer>();
-		game.background = backgrounds;
 		Make("GAv3").AddComponent<GoogleAnalyticsV3>();
 		Make("Bounce", null, 12, 0).AddComponent<BoxCollider2D>().size = new Vector2(1, 12);
 		Make("Bounce", null, -11, 0).AddComponent<BoxCollider2D>().size = new Vector2(1, 12);
@@ -331,7 +329,7 @@ public static class Scenes
 		}
 		chooser.tutorialObject1 = list.transform.GetChild(0).gameObject;
 		chooser.tutorialObject2 = list.transform.GetChild(3).gameObject;
-		chooser.play = Press("Start", chooserPanel.transform, chooser.startGame).gameObject;
+		Press("Start", chooserPanel.transform, chooser.startGame);
 		Hold("ListUp", chooserPanel.transform, chooser, chooser.scrollUpEnter, chooser.scrollUpExit);
 		Hold("ListDown", chooserPanel.transform, chooser, chooser.scrollDownEnter, chooser.scrollDownExit);
 

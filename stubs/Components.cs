@@ -13,7 +13,6 @@ namespace UnityEngine
 	public class SpriteRenderer : Behaviour
 	{
 		public Color color = Color.white;
-		public Sprite sprite;
 	}
 
 	public class Animator : Behaviour
@@ -22,7 +21,6 @@ namespace UnityEngine
 		public List<string> triggers = new List<string>();
 		public void SetTrigger(string name) => triggers.Add(name);
 		public void SetBool(string name, bool value) => bools[name] = value;
-		public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
 	}
 
 	public class AudioSource : Behaviour

@@ -7,22 +7,18 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode2D { Force, Impulse }
+	public enum ForceMode2D { Force }
 
 	public class Rigidbody2D : Component
 	{
 		public bool isKinematic;
 		public Vector2 velocity;
-		public float mass = 1;
 		Vector2 force;
-		public void AddForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force)
-		{
-			if (mode == ForceMode2D.Impulse) velocity = velocity + f * (1 / mass);
-			else force = force + f;
-		}
+		/// <summary>A force in newtons on a body of mass 1, applied over the next fixed step.</summary>
+		public void AddForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force) => force = force + f;
 		internal void Move(float step)
 		{
-			velocity = velocity + force * (step / mass);
+			velocity = velocity + force * step;
 			force = Vector2.zero;
 			if (!isKinematic) transform.position = transform.position + (Vector3)(velocity * step);
 		}

@@ -17,7 +17,6 @@ namespace UnityEngine
 		public static float timeScale = 1;
 		public static float realtimeSinceStartup;
 		internal static double now;
-		public static float time => (float)now;
 	}
 
 	public static class Input

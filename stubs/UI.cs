@@ -35,7 +35,6 @@ namespace UnityEngine.UI
 	public class Image : MonoBehaviour
 	{
 		public float fillAmount = 1;
-		public Sprite sprite;
 	}
 
 	public class Button : MonoBehaviour
