@@ -110,6 +110,23 @@ public class FightTests
 	}
 
 	[Fact]
+	public void LanesArePickedByWeightADeathGivesTheWeightBackAndSpawnsSpeedUp()
+	{
+		Play.InGame(1, 0, "akin");
+		EnemySpawner spawner = Play.Get<EnemySpawner>("EnemySpawner");
+		spawner.slot1 = spawner.slot2 = spawner.slot4 = spawner.slot5 = 0;
+		spawner.slot3 = 50;
+		Assert.Equal((4f, 7f), (spawner.min, spawner.max));
+		while (spawner.spawnedEnemyCount < 4) Player.Frame();
+		Assert.Equal((3.5f, 6.5f), (spawner.min, spawner.max));
+		Assert.Equal(42, spawner.slot3);
+		Transform all = Play.Find("AllEnemies").transform;
+		Assert.All(Enumerable.Range(0, all.childCount), i => Assert.Equal(0, all.GetChild(i).position.y));
+		all.GetChild(0).GetComponent<Enemy>().Damage(100);
+		Assert.Equal(44, spawner.slot3);
+	}
+
+	[Fact]
 	public void EnemiesStopToHitOrShootSoldiersAndADeadEnemyLeavesRemainsAndACoinAndPays()
 	{
 		DragDropCannon game = Play.InGame(19, 18, "akin");

@@ -21,6 +21,8 @@ public class LevelTests
 		Assert.False(Play.Get<Button>("10").interactable);
 		Assert.False(Play.Find("10").transform.GetChild(1).GetComponent<Image>().enabled);
 		Assert.Equal(new[] { "9" }, Player.SceneObjects.Where(g => g.GetComponent<ScalePingPong>() != null).Select(g => g.name));
+		Play.Do("wait 0.5");
+		Assert.True(Play.Find("9").transform.localScale.x > 1);
 		Assert.Equal(1536f, Play.Get<RectTransform>("Content").anchoredPosition.y);
 		Assert.Contains("LogScreen Levels", Play.Log.ToString());
 		Play.Do("click Back", "wait 0.1");
