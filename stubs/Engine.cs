@@ -65,7 +65,7 @@ namespace UnityEngine
 
 	public class GameObject : Object
 	{
-		public readonly List<Component> components = new List<Component>();
+		internal readonly List<Component> components = new List<Component>();
 		public Transform transform;
 		public int layer;
 		public string tag = "Untagged";
@@ -391,7 +391,7 @@ namespace UnityEngine
 			if (!co.owner.Alive || !co.owner.gameObject.activeInHierarchy) return false;
 			bool more;
 			try { more = co.routine.MoveNext(); }
-			catch (Exception e) { Console.WriteLine("Exception: " + e); return false; }
+			catch (Exception e) { Console.WriteLine($"{e.GetType().Name} in {co.owner.GetType().Name} coroutine: {e.Message}"); return false; }
 			if (!more) return false;
 			co.frame = frameCount;
 			co.wakeTime = co.routine.Current is WaitForSeconds w ? Time.now + w.seconds : 0;
