@@ -131,8 +131,8 @@ public static class Scenes
 		CheckLevel first = null;
 		for (int level = 1; level <= 21; level++)
 		{
-			Transform page = level % 7 == 1 ? Make("Page" + (level / 7 + 1), content.transform).transform : content.transform.GetChild(content.transform.childCount - 1);
-			GameObject button = Make(level.ToString(), page);
+			if (level % 7 == 1) Make("Page" + (level / 7 + 1), content.transform);
+			GameObject button = Make(level.ToString(), content.transform.GetChild(content.transform.childCount - 1));
 			button.AddComponent<Image>();
 			button.AddComponent<Button>();
 			Picture("Frame", button.transform);
@@ -224,7 +224,7 @@ public static class Scenes
 		GameObject go = Body(char.ToUpper(id[0]) + id.Substring(1), soldier ? "Soldier" : field ? "SlowObject" : "Default", soldier ? "Soldier" : "Untagged");
 		if (id != "guc" && id != "etiket") go.AddComponent<BoxCollider2D>().size = new Vector2(0.8f, 0.8f);
 		Unit unit = go.AddComponent<Unit>();
-		unit.unitName = soldier ? go.name : field || id == "bomba" ? "SlowObject" : go.name;
+		unit.unitName = field || id == "bomba" ? "SlowObject" : go.name;
 		unit.healthPoint = 10;
 		unit.redColor = Color.red;
 		if (soldier)
