@@ -338,8 +338,9 @@ public static class Scenes
 		EnemySpawner waves = enemySpawner.AddComponent<EnemySpawner>();
 		waves.slot1 = waves.slot2 = waves.slot3 = waves.slot4 = waves.slot5 = 10;
 		waves.randomIndex = 2;
-		// The enemy templates wait far off the board; the spawner copies them into AllEnemies.
-		GameObject enemies = Make("Enemies", null, 40, 0);
+		// The enemy templates wait far off and above the board, off every lane's line, where no sweeping
+		// hearth or shot reaches them; the spawner copies them into AllEnemies.
+		GameObject enemies = Make("Enemies", null, 40, 20);
 		enemies.AddComponent<EnemySingletonObject>();
 		Transform enemyShot = Shot("Stone", "EnemyBullet", 1);
 		for (int i = 0; i < 8; i++)

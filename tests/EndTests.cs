@@ -50,6 +50,15 @@ public class EndTests
 		GameObject spent = Play.Find("CloneHeath");
 		Assert.Equal(new Vector3(-6.5f, 4, 0).ToString(), spent.transform.position.ToString());
 		Assert.False(spent.GetComponent<SpriteRenderer>().enabled);
+		Play.Do("wait 8");
+		Assert.True(hearth.position.x > 41);
+		Transform templates = Play.Find("Enemies").transform;
+		Assert.Equal(8, Enumerable.Range(0, templates.childCount).Count(i => templates.GetChild(i)));
+		EnemySpawner waves = Play.Get<EnemySpawner>("EnemySpawner");
+		int spawned = waves.spawnedEnemyCount;
+		Play.Do("wait 8");
+		Assert.True(waves.spawnedEnemyCount > spawned);
+		Assert.DoesNotContain("Exception in EnemySpawner", Play.Log.ToString());
 		Assert.False(Play.Active("LosePanel"));
 		Play.Spawn(0, 0, -5);
 		Play.Spawn(0, 0, -5);
