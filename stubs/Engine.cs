@@ -398,7 +398,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		/// <summary>Clears every object, coroutine, saved value and clock, for a fresh start.</summary>
+		/// <summary>Clears every object, coroutine and clock, for a fresh start that reads the saved game anew.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToList()) Remove(go);
@@ -409,7 +409,7 @@ namespace UnityEngine
 			fixedTime = Time.now = 0;
 			Time.realtimeSinceStartup = 0;
 			Time.timeScale = 1;
-			PlayerPrefs.DeleteAll();
+			PlayerPrefs.Reload();
 			Input.SetMouse(Vector3.zero, false);
 			Input.EndFrame();
 		}

@@ -1,8 +1,9 @@
 // Stand-in for Unity's static services (Time, Input, Random, Debug, PlayerPrefs, Resources,
 // Application, SceneManager): clocks advance by the frames the host runs, PlayerPrefs is kept in
-// memory for the run, Resources reads the JSON prefabs copied beside the build.
+// a plain file between runs, Resources reads the JSON prefabs copied beside the build.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -50,16 +51,37 @@ namespace UnityEngine
 		public static void LogError(object message) => Console.WriteLine("Error: " + message);
 	}
 
+	/// <summary>Kept in one plain file, PlayerPrefs.txt in the folder the game is started from, a line a key: "int Level 18", "float Unit1_RATE 3".</summary>
 	public static class PlayerPrefs
 	{
-		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
-		public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0) => values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-		public static void SetInt(string key, int value) => values[key] = value;
-		public static void SetFloat(string key, float value) => values[key] = value;
-		public static bool HasKey(string key) => values.ContainsKey(key);
-		public static void DeleteKey(string key) => values.Remove(key);
-		public static void DeleteAll() => values.Clear();
+		const string file = "PlayerPrefs.txt";
+		static Dictionary<string, object> values;
+
+		static Dictionary<string, object> Values
+		{
+			get
+			{
+				if (values != null) return values;
+				values = new Dictionary<string, object>();
+				if (File.Exists(file))
+					foreach (string[] words in File.ReadAllLines(file).Select(line => line.Split(' ', StringSplitOptions.RemoveEmptyEntries)).Where(words => words.Length == 3))
+						values[words[1]] = words[0] == "float" ? float.Parse(words[2], CultureInfo.InvariantCulture) : (object)int.Parse(words[2]);
+				return values;
+			}
+		}
+
+		internal static void Reload() => values = null;
+
+		static void Save() =>
+			File.WriteAllLines(file, Values.Select(pair => (pair.Value is float ? "float " : "int ") + pair.Key + " " + Convert.ToString(pair.Value, CultureInfo.InvariantCulture)));
+
+		public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
+		public static float GetFloat(string key, float defaultValue = 0) => Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
+		public static void SetInt(string key, int value) { Values[key] = value; Save(); }
+		public static void SetFloat(string key, float value) { Values[key] = value; Save(); }
+		public static bool HasKey(string key) => Values.ContainsKey(key);
+		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
+		public static void DeleteAll() { Values.Clear(); Save(); }
 	}
 
 	public static class Resources

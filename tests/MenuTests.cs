@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -45,6 +46,19 @@ public class MenuTests
 		Assert.False(Play.Get<Image>("Music").enabled);
 		Assert.True(Play.Get<Image>("SoundOff").enabled);
 		Assert.False(Play.Get<AudioSource>("MusicManager").isPlaying);
+	}
+
+	[Fact]
+	public void ASecondStartGoesOnWithTheSavedFileAndLinesWrittenInItByHand()
+	{
+		Play.Start();
+		Play.Do("wait 2.5", "click Music");
+		File.AppendAllText("PlayerPrefs.txt", "int Level 18\n");
+		Host.Start();
+		Play.Do("wait 2.5", "click Play", "wait 0.2");
+		Assert.Equal(0, PlayerPrefs.GetInt("Music"));
+		Assert.True(Play.Get<Button>("19").interactable);
+		Assert.False(Play.Get<Button>("20").interactable);
 	}
 
 	[Fact]

@@ -13,11 +13,15 @@ static class Play
 	public static StringWriter Log;
 	public static readonly float[] Lanes = { 4, 2, 0, -2, -4 };
 
-	/// <summary>A fresh start with what a saved game holds, then the commands.</summary>
+	// The saved game's file goes to a folder of the tests' own, never into the project.
+	static Play() => Directory.SetCurrentDirectory(Directory.CreateTempSubdirectory("lane-defence-tests").FullName);
+
+	/// <summary>A fresh start from an empty saved game, with what the saved game is given to hold.</summary>
 	public static void Start(params (string key, int value)[] saved)
 	{
 		Log = new StringWriter();
 		Console.SetOut(Log);
+		PlayerPrefs.DeleteAll();
 		Host.Start();
 		foreach (var (key, value) in saved) PlayerPrefs.SetInt(key, value);
 	}
