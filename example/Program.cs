@@ -101,7 +101,9 @@ public static class Host
 		if (go.GetComponent<Button>() is Button button) line += button.interactable ? " [button]" : " [button off]";
 		if (go.GetComponent<Image>() is Image image && (!image.enabled || image.fillAmount < 1)) line += image.enabled ? $" [fill {image.fillAmount:0.00}]" : " [image off]";
 		if (go.GetComponent<AudioSource>() is AudioSource audio && audio.isPlaying) line += " [playing " + audio.clip?.name + "]";
+		if (go.GetComponent<SpriteRenderer>() is SpriteRenderer sprite && !sprite.enabled) line += " [sprite off]";
 		if (go.GetComponent<RectTransform>() is RectTransform rect) line += " at " + rect.anchoredPosition;
+		else if (go.GetComponent<Collider2D>() != null) line += " at " + t.position;
 		Console.WriteLine(line);
 		for (int i = 0; i < t.childCount; i++) Show(t.GetChild(i), indent + "  ");
 	}

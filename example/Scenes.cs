@@ -185,11 +185,16 @@ public static class Scenes
 		Press("Back", null, store.Back);
 	}
 
-	// The roster, in the chooser's and the spawner panel's order: id, type, price, refill seconds.
-	static readonly (string id, string type, int price, float countDown)[] roster =
+	// The roster, in the chooser's and the spawner panel's order as CharacterChooser.characterIndex
+	// counts it: places 0-9 soldiers ("char"), 10-14 power items. Id, type, what it does, price,
+	// refill seconds, and a soldier's power and attack cooldown.
+	static readonly (string id, string type, string kind, int price, float countDown, int power, float cooldown)[] roster =
 	{
-		("akin", "char", 20, 3), ("okcu", "char", 30, 4), ("topcu", "char", 40, 5), ("kumbara", "char", 25, 5),
-		("yavas", "power", 15, 8), ("yapiskan", "power", 15, 8), ("bomba", "power", 30, 10), ("guc", "power", 20, 8), ("etiket", "power", 20, 8),
+		("akin", "char", "melee", 20, 3, 2, 1), ("okcu", "char", "stun", 30, 4, 2, 2), ("topcu", "char", "splash", 40, 5, 2, 2), ("kumbara", "char", "box", 25, 5, 2, 1),
+		("mizrakci", "char", "melee", 30, 4, 3, 1.5f), ("sapanci", "char", "ranged", 25, 4, 1, 1.5f), ("tufekci", "char", "ranged", 45, 5, 3, 2),
+		("baltaci", "char", "melee", 50, 6, 4, 2), ("buyucu", "char", "stun", 55, 6, 3, 2.5f), ("havanci", "char", "splash", 60, 7, 3, 3),
+		("yavas", "power", "slow", 15, 8, 0, 0), ("yapiskan", "power", "sticky", 15, 8, 0, 0), ("bomba", "power", "bomb", 30, 10, 0, 0),
+		("guc", "power", "buff", 20, 8, 0, 0), ("etiket", "power", "debuff", 20, 8, 0, 0),
 	};
 	static readonly float[] lanes = { 4, 2, 0, -2, -4 };
 
@@ -217,14 +222,15 @@ public static class Scenes
 	}
 
 	/// <summary>What a spawner hands out: soldiers, the money box and the power items, each a prefab with a Unit.</summary>
-	static Transform Item(string id)
+	static Transform Item(int place)
 	{
-		bool soldier = id == "akin" || id == "okcu" || id == "topcu" || id == "kumbara";
-		bool field = id == "yavas" || id == "yapiskan";
+		var (id, type, kind, _, _, power, cooldown) = roster[place];
+		bool soldier = type == "char";
+		bool field = kind == "slow" || kind == "sticky";
 		GameObject go = Body(char.ToUpper(id[0]) + id.Substring(1), soldier ? "Soldier" : field ? "SlowObject" : "Default", soldier ? "Soldier" : "Untagged");
-		if (id != "guc" && id != "etiket") go.AddComponent<BoxCollider2D>().size = new Vector2(0.8f, 0.8f);
+		if (kind != "buff" && kind != "debuff") go.AddComponent<BoxCollider2D>().size = new Vector2(0.8f, 0.8f);
 		Unit unit = go.AddComponent<Unit>();
-		unit.unitName = field || id == "bomba" ? "SlowObject" : go.name;
+		unit.unitName = field || kind == "bomb" ? "SlowObject" : go.name;
 		unit.healthPoint = 10;
 		unit.redColor = Color.red;
 		if (soldier)
@@ -233,25 +239,25 @@ public static class Scenes
 			Make("Fill", Make("Bar", go.transform, 0, -0.5f).transform);
 			AttackController attack = go.AddComponent<AttackController>();
 			attack.enabled = false;
-			attack.isPassive = id == "kumbara";
-			attack.isRange = id == "okcu" || id == "topcu";
-			attack.attackCountDown = attack.isRange ? 2 : 1;
-			attack.power = 2;
+			attack.isPassive = kind == "box";
+			attack.isRange = kind == "ranged" || kind == "stun" || kind == "splash";
+			attack.attackCountDown = cooldown;
+			attack.power = power;
 			attack.bulletSpeed = 300;
-			if (attack.isRange) attack.bullet = Shot(id == "okcu" ? "Arrow" : "Ball", "Bullet", 2, stun: id == "okcu", splash: id == "topcu");
-			if (id == "kumbara")
+			if (attack.isRange) attack.bullet = Shot(kind == "stun" ? "Arrow" : kind == "splash" ? "Ball" : "Pebble", "Bullet", power, stun: kind == "stun", splash: kind == "splash");
+			if (kind == "box")
 			{
 				MoneyBoxController box = go.AddComponent<MoneyBoxController>();
 				box.enabled = false;
 				box.CountDown = 10;
 			}
 		}
-		else if (id == "yavas") go.AddComponent<SlowObject>().countDown = 10;
-		else if (id == "guc" || id == "etiket") go.AddComponent<BuffObject>().isDebuffObject = id == "etiket";
+		else if (kind == "slow") go.AddComponent<SlowObject>().countDown = 10;
+		else if (kind == "buff" || kind == "debuff") go.AddComponent<BuffObject>().isDebuffObject = kind == "debuff";
 		else
 		{
 			StickyObject sticky = go.AddComponent<StickyObject>();
-			sticky.isBomb = id == "bomba";
+			sticky.isBomb = kind == "bomb";
 			sticky.sticker = Resources.Load<Transform>("Powers/Sticker");
 		}
 		return Player.Prefab(go.transform);
@@ -270,24 +276,25 @@ public static class Scenes
 		Make("Bounce", null, -11, 0).AddComponent<BoxCollider2D>().size = new Vector2(1, 12);
 
 		// The buy column: picked spawners move from the hidden spawner panel into the game panel, keeping their place.
+		// The game panel stands above the top lane, as DragDropCannon hides a held unit within 1.2 of its height.
 		GameObject scroll = Make("GameScroll", null, -8.5f, 0);
 		game.scrollPanel = scroll.AddComponent<ScrollRect>();
-		GameObject gamePanel = Make("GamePanel", scroll.transform, 0, 0, typeof(RectTransform));
+		GameObject gamePanel = Make("GamePanel", scroll.transform, 0, 6, typeof(RectTransform));
 		game.scrollPanel.content = (RectTransform)gamePanel.transform;
 		game.panel = gamePanel;
 		GameObject spawners = Make("Spawners", null, -8.5f, 0);
 		for (int i = 0; i < roster.Length; i++)
 		{
-			GameObject go = Make("Spawner_" + char.ToUpper(roster[i].id[0]) + roster[i].id.Substring(1), spawners.transform, 0, 4 - i);
+			GameObject go = Make("Spawner_" + char.ToUpper(roster[i].id[0]) + roster[i].id.Substring(1), spawners.transform, 0, 4.5f - 0.65f * i);
 			Picture("Cover", go.transform);
 			Label("Amount", Make("Price", go.transform).transform);
 			go.AddComponent<Image>();
-			go.AddComponent<BoxCollider2D>().size = new Vector2(0.9f, 0.9f);
+			go.AddComponent<BoxCollider2D>().size = new Vector2(0.6f, 0.6f);
 			Spawner spawner = go.AddComponent<Spawner>();
 			spawner.id = roster[i].id;
 			spawner.price = roster[i].price;
 			spawner.countDown = roster[i].countDown;
-			spawner.Item = Item(roster[i].id);
+			spawner.Item = Item(i);
 		}
 
 		GameObject board = Make("Slots");

@@ -32,6 +32,8 @@ public class GameTests
 	public void LockedCharactersCannotBePickedAndTheTableHoldsSeven()
 	{
 		Play.ToLevel(1);
+		Transform list = Play.Find("List").transform;
+		Assert.Equal(new[] { "Char_akin", "Char_yavas" }, Enumerable.Range(0, list.childCount).Select(list.GetChild).Where(c => c.GetComponent<Button>().interactable).Select(c => c.name));
 		Assert.True(Play.Find("Char_okcu").transform.GetChild(2).gameObject.activeSelf);
 		Play.Do("click Char_okcu");
 		Assert.Equal(0, Picks.childCount);
@@ -72,6 +74,7 @@ public class GameTests
 		Assert.Equal("20", Play.Find("Spawner_Akin").transform.GetChild(1).GetChild(0).GetComponent<Text>().text);
 		Play.Do("drag Spawner_Akin 12", "wait 0.1");
 		Unit unit = Play.Find("12").transform.GetChild(2).GetComponent<Unit>();
+		Assert.True(unit.GetComponent<SpriteRenderer>().enabled);
 		Assert.Equal(30, game.targetCoin);
 		Assert.True(unit.GetComponent<AttackController>().enabled);
 		Assert.False(Play.Get<Spawner>("Spawner_Akin").isActive);

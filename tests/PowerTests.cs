@@ -7,7 +7,7 @@ public class PowerTests
 	[Fact]
 	public void ASlowFieldSlowsEnemiesOnItToATwentiethAndFadesAfterItsCountDown()
 	{
-		DragDropCannon game = Play.InGame(19, 18, "akin", "yavas");
+		DragDropCannon game = Play.InGame(1, 0, "akin", "yavas");
 		Play.Do("drag Spawner_Yavas 14", "wait 0.2");
 		Assert.Equal(35, game.targetCoin);
 		GameObject field = Play.Find("Yavas(Clone)");
