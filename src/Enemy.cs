@@ -39,7 +39,7 @@ public class Enemy : MonoBehaviour {
 	}
 
 	public void Damage(float damage){
-		if(damage > 0){
+		if(damage > 0 && healthPoint > 0){
 			transform.GetChild(0).GetComponent<SpriteRenderer>().color = redColor;
 			damageFlag = true;
 			// Health is only lowered while positive, so extra hits on a dead enemy don't push it

@@ -38,8 +38,8 @@ public class Hearth : MonoBehaviour {
 
 	void Update () {
 	if(activateFlag){
-			// Leftover removal test at x below -55, although the hearth itself moves right.
-			if(transform.position.x < -55f){
+			// Removed once it has swept far past the right end of its lane.
+			if(transform.position.x > 55f){
 				Destroy(gameObject);
 			}
 			transform.Translate(new Vector3(Time.deltaTime*5,0,0));

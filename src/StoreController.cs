@@ -14,8 +14,8 @@ public class StoreController : MonoBehaviour {
 	public Text playerCoinText;
 	void Awake () {
 		playerCoin = PlayerPrefs.GetInt("Coin");
-		// The saved coin value is overwritten, so the store always opens with 100.
-		playerCoin = 100;
+		// Until coins are first saved, the store opens with 100.
+		if (!PlayerPrefs.HasKey("Coin")) playerCoin = 100;
 		// initFlag is true only during Awake, so CheckUnit wires the button listeners exactly
 		// once.
 		initFlag = true;

@@ -87,8 +87,9 @@ public class StoreUnit : MonoBehaviour {
         // Each HP upgrade adds 5 and each rate upgrade subtracts 0.5, which matches the gaps
         // SetPrices expects.
         PlayerPrefs.SetInt(unitName + "_HP", PlayerPrefs.GetInt(unitName + "_HP") + 5);
-		// The coins spent are kept only in the controller and are not saved.
+		// The coins left are saved, so the next store visit opens with them.
 		GameObject.Find("Main Camera").GetComponent<StoreController>().playerCoin -= priceHP;
+		PlayerPrefs.SetInt("Coin", GameObject.Find("Main Camera").GetComponent<StoreController>().playerCoin);
 		GameObject.Find("Main Camera").GetComponent<StoreController>().CheckUnit(gameObject);
 		SetPrices();
 		GameObject.Find("Main Camera").GetComponent<StoreController>().CheckButtons();
@@ -102,6 +103,7 @@ public class StoreUnit : MonoBehaviour {
         Debug.Log("Upgrade RATE- " + gameObject.name);
         PlayerPrefs.SetFloat(unitName + "_RATE", PlayerPrefs.GetFloat(unitName + "_RATE")-0.5f);
 		GameObject.Find("Main Camera").GetComponent<StoreController>().playerCoin -= priceRATE;
+		PlayerPrefs.SetInt("Coin", GameObject.Find("Main Camera").GetComponent<StoreController>().playerCoin);
 		GameObject.Find("Main Camera").GetComponent<StoreController>().CheckUnit(gameObject);
 		SetPrices();	
 		GameObject.Find("Main Camera").GetComponent<StoreController>().CheckButtons();

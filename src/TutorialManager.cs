@@ -60,6 +60,10 @@ public class TutorialManager : MonoBehaviour {
 	/// </summary>
 	float StartTime;
 	/// <summary>
+	/// The running lerp coroutine, so PassTutorial stops that one.
+	/// </summary>
+	IEnumerator lerpRoutine;
+	/// <summary>
 	/// To reset player preferences!
 	/// </summary>
 	[Tooltip("To reset player preferences!")]
@@ -147,7 +151,7 @@ public class TutorialManager : MonoBehaviour {
 						// distance.
 						tutorialIndicator.transform.position = tutorials [index].GetTargetPos () + Vector3.up * tutorials [index].GetRadius ();
 				}
-				StartCoroutine (TimeIndependentLerp ());
+				StartCoroutine (lerpRoutine = TimeIndependentLerp ());
 			}
 		}
 	
@@ -170,7 +174,7 @@ public class TutorialManager : MonoBehaviour {
 		if (currentTutorial != -1) {
 			shouldShowTutorial = false;
 			StartTime = Time.realtimeSinceStartup;
-			StopCoroutine (TimeIndependentLerp ());
+			if (lerpRoutine != null) StopCoroutine (lerpRoutine);
 			lerpCounter = 0.0f;
 				TutorialPanel.SetActive (false);
 				tutorials [currentTutorial].PassTutorial ();

@@ -122,7 +122,10 @@ public class FightTests
 		Assert.Equal(42, spawner.slot3);
 		Transform all = Play.Find("AllEnemies").transform;
 		Assert.All(Enumerable.Range(0, all.childCount), i => Assert.Equal(0, all.GetChild(i).position.y));
-		all.GetChild(0).GetComponent<Enemy>().Damage(100);
+		// Two hits in one frame kill once: the lane gets its weight back once.
+		Enemy dead = all.GetChild(0).GetComponent<Enemy>();
+		dead.Damage(100);
+		dead.Damage(100);
 		Assert.Equal(44, spawner.slot3);
 	}
 

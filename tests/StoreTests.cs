@@ -49,6 +49,8 @@ public class StoreTests
 		Assert.True(Play.Get<RectTransform>("Units").anchoredPosition.y > 0);
 		Play.Do("click Back", "wait 0.1");
 		Assert.Contains("scene Menu", Play.Log.ToString());
+		Play.Do("click Store", "wait 0.1");
+		Assert.Equal(60, Play.Get<StoreController>("Main Camera").playerCoin);
 	}
 
 	[Fact]
