@@ -13,9 +13,8 @@ public class StoreController : MonoBehaviour {
 	public int playerCoin;
 	public Text playerCoinText;
 	void Awake () {
-		playerCoin = PlayerPrefs.GetInt("Coin");
 		// Until coins are first saved, the store opens with 100.
-		if (!PlayerPrefs.HasKey("Coin")) playerCoin = 100;
+		playerCoin = PlayerPrefs.GetInt("Coin", 100);
 		// initFlag is true only during Awake, so CheckUnit wires the button listeners exactly
 		// once.
 		initFlag = true;
