@@ -64,7 +64,7 @@ public class AttackController : MonoBehaviour {
 
 	void Attack(){
 		if (isRange) {
-			Transform bulletTransform = Instantiate (bullet) as Transform;
+			Transform bulletTransform = Instantiate (bullet);
 			bulletTransform.position = transform.position;
 
 			// A buffed shot adds 1 to the bullet's damage and uses up one buff point.
@@ -86,7 +86,7 @@ public class AttackController : MonoBehaviour {
 		if (!isPassive) {
 			// Fill fraction of the cooldown bar, 0 when an attack has just fired and 1 when ready;
 			// attackCountDown of zero divides by zero here.
-			Vector3 updateSliderScale = new Vector3 ((float)timer / (float)attackCountDown, 1f, 1f);
+			Vector3 updateSliderScale = new Vector3 (timer / attackCountDown, 1f, 1f);
 			if (GetComponent<Unit> ().unitName == "Hearth") {
 				transform.GetChild (0).gameObject.SetActive (false);
 

@@ -21,23 +21,23 @@ public class BombEffect : MonoBehaviour
     /// </summary>
     public void CreateBombs(Vector3 origin)
     {
-        var shot = (GameObject)Instantiate(Resources.Load<GameObject>("Powers/Bullet"));
+        var shot = Instantiate(Resources.Load<GameObject>("Powers/Bullet"));
         shot.transform.position = new Vector3(origin.x, origin.y, origin.z);
         shot.AddComponent<FadeOutDestroy>();
        
-        var shot2 = (GameObject)Instantiate(Resources.Load<GameObject>("Powers/Bullet"));
+        var shot2 = Instantiate(Resources.Load<GameObject>("Powers/Bullet"));
         shot2.transform.position = new Vector3(origin.x+margin, origin.y, origin.z);
         shot2.AddComponent<FadeOutDestroy>();
 
-        var shot3 = (GameObject)Instantiate(Resources.Load<GameObject>("Powers/Bullet"));
+        var shot3 = Instantiate(Resources.Load<GameObject>("Powers/Bullet"));
         shot3.transform.position = new Vector3(origin.x-margin, origin.y, origin.z);
         shot3.AddComponent<FadeOutDestroy>();
 
-        var shot4 = (GameObject)Instantiate(Resources.Load<GameObject>("Powers/Bullet"));
+        var shot4 = Instantiate(Resources.Load<GameObject>("Powers/Bullet"));
         shot4.transform.position = new Vector3(origin.x, origin.y + margin, origin.z);
         shot4.AddComponent<FadeOutDestroy>();
 
-        var shot5 = (GameObject)Instantiate(Resources.Load<GameObject>("Powers/Bullet"));
+        var shot5 = Instantiate(Resources.Load<GameObject>("Powers/Bullet"));
         shot5.transform.position = new Vector3(origin.x, origin.y - margin, origin.z);
         shot5.AddComponent<FadeOutDestroy>();
 

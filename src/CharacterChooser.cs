@@ -82,7 +82,7 @@ public class CharacterChooser : MonoBehaviour {
 			}
 		}
 
-		GameObject charForList = Instantiate (character) as GameObject;
+		GameObject charForList = Instantiate (character);
 		// Clearing the prefab's listeners makes a click on a table copy only remove it, not add it
 		// again.
 		charForList.GetComponent<Button> ().onClick.RemoveAllListeners ();
