@@ -22,7 +22,7 @@ public class BombEffect : MonoBehaviour
     public void CreateBombs(Vector3 origin)
     {
         var shot = Instantiate(Resources.Load<GameObject>("Powers/Bullet"));
-        shot.transform.position = new Vector3(origin.x, origin.y, origin.z);
+        shot.transform.position = origin;
         shot.AddComponent<FadeOutDestroy>();
        
         var shot2 = Instantiate(Resources.Load<GameObject>("Powers/Bullet"));

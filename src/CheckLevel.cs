@@ -36,22 +36,22 @@ public class CheckLevel : MonoBehaviour {
 		Debug.Log ("Level: " + index);
 		characterMap = new int[16];
 		int units = 0, cannons = 0;
-		if (index <= 3 + 0) {
+		if (index <= 3) {
 			units = 1;
 			cannons = 1;
-		} else if (index <= 6 + 0) {
+		} else if (index <= 6) {
 			units = 2;
 			cannons = 2;
-		} else if (index <= 9 + 0) {
+		} else if (index <= 9) {
 			units = 4;
 			cannons = 3;
-		} else if (index <= 12 + 0) {
+		} else if (index <= 12) {
 			units = 6;
 			cannons = 4;
-		} else if (index <= 15 + 0) {
+		} else if (index <= 15) {
 			units = 7;
 			cannons = 5;
-		} else if (index <= 18 + 0) {
+		} else if (index <= 18) {
 			units = 8;
 			cannons = 6;
 		} else {
@@ -83,8 +83,7 @@ public class CheckLevel : MonoBehaviour {
 
 	public void ClickEvet(){
 		// Game Settings
-		int thisLevel = index;
-		CreateCharacterMap (thisLevel);
+		CreateCharacterMap (index);
 
 		EnemySpawner.maxEnemyIndex = maxEnemyIndex;
 		EnemySpawner.targetEnemyCount = targetEnemyIndex;

@@ -211,7 +211,7 @@ public class DragDropCannon : MonoBehaviour {
 
 		if (Input.GetMouseButtonUp(0)) {
 			// Called with -1 on every release, even with nothing held.
-			GameObject.Find("1").gameObject.GetComponent<Slot>().CheckSlots(-1);
+			GameObject.Find("1").GetComponent<Slot>().CheckSlots(-1);
 			if(currentObject != null){
 
 				// Optional components finish placement first; Unit runs last and currentObject is

@@ -107,8 +107,7 @@ public class Enemy : MonoBehaviour {
 			}
 		}
 
-		Vector3 checkLocalPos = new Vector3(transform.position.x,transform.position.y,transform.position.z);
-		Collider2D hit4 = Physics2D.OverlapCircle(checkLocalPos,0.5f,1 << LayerMask.NameToLayer("SlowObject")); 
+		Collider2D hit4 = Physics2D.OverlapCircle(transform.position,0.5f,1 << LayerMask.NameToLayer("SlowObject")); 
 		if(hit4 != null){
 			Debug.Log("Slow");
 			// Sticky objects are consumed once by turning off their collider; any other parented

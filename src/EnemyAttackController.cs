@@ -91,12 +91,8 @@ public class EnemyAttackController : MonoBehaviour {
 	}
 
 	void Update () {
-		// Fraction of the cooldown elapsed, e.g. 1.5 of 3 seconds gives 0.5.
-		Vector3 ourValue = new Vector3(timer/attackCountDown,1,1);
 		if(!stunFlag){
 			if(isRange){
-				Vector3 checkHearthPos = new Vector3(transform.position.x - 3f,transform.position.y,transform.position.z);
-				Collider2D hit3 = Physics2D.OverlapArea(new Vector2(transform.position.x,transform.position.y),new Vector2(checkHearthPos.x,checkHearthPos.y),1 << LayerMask.NameToLayer("Soldier")); 
 				RaycastHit2D hit = Physics2D.Raycast(transform.position,Vector2.left,3,1 << LayerMask.NameToLayer("Soldier"));
 				// Only soldiers with an enabled AttackController stop a ranged enemy, so a unit
 				// still being dragged does not.
@@ -114,7 +110,6 @@ public class EnemyAttackController : MonoBehaviour {
 					timer += Time.deltaTime;
 				}
 			}else{
-				Vector3 checkHearthPos = new Vector3(transform.position.x,transform.position.y,transform.position.z);
 				Collider2D hit3 = Physics2D.OverlapCircle((transform.position + Vector3.left*0.15f), 0.6f,1 << LayerMask.NameToLayer("Soldier"));
 				if(timer < attackCountDown){
 					timer += Time.deltaTime;

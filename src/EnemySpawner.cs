@@ -46,7 +46,7 @@ public class EnemySpawner : MonoBehaviour {
 	public GoogleAnalyticsV3 googleAnalytics;
 
 	void Awake(){
-		GameObject go = GameObject.Find("Enemies").gameObject;
+		GameObject go = GameObject.Find("Enemies");
 		enemyList = new List<Transform>();
 		for (int i = 0; i < go.transform.childCount; i++) {
 			enemyList.Add(go.transform.GetChild(i));
