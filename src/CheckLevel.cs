@@ -58,7 +58,7 @@ public class CheckLevel : MonoBehaviour {
 			units = 10;
 			cannons = 6;
 		}
-		string t = string.Empty;
+		string mapText = string.Empty;
 		for (int i = 0; i < characterMap.Length; i++) {
 			if (i < 10) {
 				if (i < units) {
@@ -74,9 +74,9 @@ public class CheckLevel : MonoBehaviour {
 				}
 			}
 			// Builds a dash-separated dump of the map, such as 1-1-1-1-0-..., for the log only.
-			t += characterMap [i] + "-";
+			mapText += characterMap [i] + "-";
 		}
-		Debug.Log (t);
+		Debug.Log (mapText);
 		// The same array is assigned rather than copied, so the chooser reads this level's map.
 		CharacterChooser.characterIndex = characterMap;
 	}

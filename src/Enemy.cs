@@ -99,24 +99,24 @@ public class Enemy : MonoBehaviour {
 		}
 
 		// A hearth within 1 unit is triggered, and a hidden one ends the game.
-		Collider2D hit2 = Physics2D.OverlapCircle(transform.position,1,1 << LayerMask.NameToLayer("Hearth")); 
-		if(hit2 != null && hit2.GetComponent<Collider2D>() != null){
-			if(hit2.gameObject.GetComponent<Hearth>() != null){
-				hit2.gameObject.GetComponent<Hearth>().Activator();
+		Collider2D hearthHit = Physics2D.OverlapCircle(transform.position,1,1 << LayerMask.NameToLayer("Hearth")); 
+		if(hearthHit != null && hearthHit.GetComponent<Collider2D>() != null){
+			if(hearthHit.gameObject.GetComponent<Hearth>() != null){
+				hearthHit.gameObject.GetComponent<Hearth>().Activator();
 				Debug.Log("ACTIVE");
 			}
 		}
 
-		Collider2D hit4 = Physics2D.OverlapCircle(transform.position,0.5f,1 << LayerMask.NameToLayer("SlowObject")); 
-		if(hit4 != null){
+		Collider2D slowHit = Physics2D.OverlapCircle(transform.position,0.5f,1 << LayerMask.NameToLayer("SlowObject")); 
+		if(slowHit != null){
 			Debug.Log("Slow");
 			// Sticky objects are consumed once by turning off their collider; any other parented
 			// slow object only slows while overlapping.
-			if(hit4.gameObject.GetComponent<StickyObject>() && (hit4.gameObject.transform.parent != null)){
-				hit4.gameObject.GetComponent<BoxCollider2D>().enabled = false;
-				hit4.gameObject.GetComponent<StickyObject>().destroyControll(transform);
+			if(slowHit.gameObject.GetComponent<StickyObject>() && (slowHit.gameObject.transform.parent != null)){
+				slowHit.gameObject.GetComponent<BoxCollider2D>().enabled = false;
+				slowHit.gameObject.GetComponent<StickyObject>().destroyControll(transform);
 			}
-			else if(hit4.gameObject.transform.parent != null){
+			else if(slowHit.gameObject.transform.parent != null){
 				speed = slowSpeed;
 			}
 		}else{

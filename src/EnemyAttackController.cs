@@ -110,32 +110,32 @@ public class EnemyAttackController : MonoBehaviour {
 					timer += Time.deltaTime;
 				}
 			}else{
-				Collider2D hit3 = Physics2D.OverlapCircle((transform.position + Vector3.left*0.15f), 0.6f,1 << LayerMask.NameToLayer("Soldier"));
+				Collider2D soldierHit = Physics2D.OverlapCircle((transform.position + Vector3.left*0.15f), 0.6f,1 << LayerMask.NameToLayer("Soldier"));
 				if(timer < attackCountDown){
 					timer += Time.deltaTime;
 				}
 
 				// A parent means a placed soldier; the unparented one under the cursor is ignored.
-				if(hit3 != null && hit3.gameObject.tag == "Soldier" && hit3.gameObject.transform.parent != null){
+				if(soldierHit != null && soldierHit.gameObject.tag == "Soldier" && soldierHit.gameObject.transform.parent != null){
 					if(!isActive){
 						GetComponent<Enemy>().positionIndex = 2;
 					}else{
-						Debug.Log("Enemy: " + hit3.gameObject.name);
+						Debug.Log("Enemy: " + soldierHit.gameObject.name);
 						GetComponent<Enemy>().positionIndex = 1;
 						if(timer >= attackCountDown){
 							// Each debuffed hit does one less damage and uses up one debuff stack.
 							if(buffIndex > 0){
 								buffIndex--;
-								hit3.gameObject.GetComponent<Unit>().Damage(power-1);
+								soldierHit.gameObject.GetComponent<Unit>().Damage(power-1);
 							}else{
-								hit3.gameObject.GetComponent<Unit>().Damage(power);
+								soldierHit.gameObject.GetComponent<Unit>().Damage(power);
 							}
 							timer = 0;
 						}
 					}
 				}else{
-					if(hit3 != null){
-						Debug.Log(hit3.gameObject.name);
+					if(soldierHit != null){
+						Debug.Log(soldierHit.gameObject.name);
 					}
 					GetComponent<Enemy>().positionIndex = 0;
 				}

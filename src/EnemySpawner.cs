@@ -138,44 +138,44 @@ public class EnemySpawner : MonoBehaviour {
 
 		Debug.Log("targetEnemyCount: " + targetEnemyCount);
 		if(spawnedEnemyCount < targetEnemyCount){
-			int num1 = Random.Range(0,5);
-			// Weighted lane pick: num falls in a lane's slice of the summed weights and that lane
+			int lane = Random.Range(0,5);
+			// Weighted lane pick: pick falls in a lane's slice of the summed weights and that lane
 			// loses randomIndex weight, so busy lanes grow less likely.
-			int ourLimit = slot1+slot2+slot3+slot4+slot5;
-			int num = Random.Range(0,ourLimit);
+			int weightSum = slot1+slot2+slot3+slot4+slot5;
+			int pick = Random.Range(0,weightSum);
 			// No spawn happens while the weights sum to maxEnemyIndex or less, which caps how many
 			// are alive at once.
-			if(ourLimit > maxEnemyIndex && allEnemies.Count > 0){
-				int num2 = Random.Range(0,allEnemies.Count);
-				Transform enemyClone = Instantiate(allEnemies[num2]);
+			if(weightSum > maxEnemyIndex && allEnemies.Count > 0){
+				int poolIndex = Random.Range(0,allEnemies.Count);
+				Transform enemyClone = Instantiate(allEnemies[poolIndex]);
 				// Drawn without replacement, so each pooled enemy appears exactly once.
-				allEnemies.Remove(allEnemies[num2]);
+				allEnemies.Remove(allEnemies[poolIndex]);
 				spawnedEnemyCount++;
 
 
 				enemyClone.SetParent(GameObject.Find("AllEnemies").transform);
 				enemyClone.GetComponent<Enemy>().enabled = true;
 				enemyClone.GetComponent<EnemyAttackController>().enabled = true;
-				if(num >= 0 && num < slot1){
-					num1 = 0;
+				if(pick >= 0 && pick < slot1){
+					lane = 0;
 					slot1 -= randomIndex;
-				}else if(num >= slot1 && num < slot1+slot2){
-					num1 = 1;
+				}else if(pick >= slot1 && pick < slot1+slot2){
+					lane = 1;
 					slot2 -= randomIndex;
-				}else if(num >= slot1+slot2 && num < slot1+slot2+slot3){
-					num1 = 2;
+				}else if(pick >= slot1+slot2 && pick < slot1+slot2+slot3){
+					lane = 2;
 					slot3 -= randomIndex;
-				}else if(num >= slot1+slot2+slot3 && num < slot1+slot2+slot3+slot4){
-					num1 = 3;
+				}else if(pick >= slot1+slot2+slot3 && pick < slot1+slot2+slot3+slot4){
+					lane = 3;
 					slot4 -= randomIndex;
-				}else if(num >= slot1+slot2+slot3+slot4 && num < slot1+slot2+slot3+slot4+slot5){
-					num1 = 4;
+				}else if(pick >= slot1+slot2+slot3+slot4 && pick < slot1+slot2+slot3+slot4+slot5){
+					lane = 4;
 					slot5 -= randomIndex;
 				}
-				enemyClone.GetComponent<Enemy>().slotNumber = num1;
+				enemyClone.GetComponent<Enemy>().slotNumber = lane;
 
 				enemyClone.GetComponent<Enemy>().speed = Random.Range(0.3f,0.5f);
-				enemyClone.transform.position = transform.GetChild(num1).transform.position;
+				enemyClone.transform.position = transform.GetChild(lane).transform.position;
 
 			}
 

@@ -44,11 +44,11 @@ public class Hearth : MonoBehaviour {
 			}
 			transform.Translate(new Vector3(Time.deltaTime*5,0,0));
 
-			Collider2D hit2 = Physics2D.OverlapCircle(transform.position,1,1 << LayerMask.NameToLayer("Enemy")); 
-			if(hit2 != null && hit2.GetComponent<Collider2D>() != null){
-				if(hit2.gameObject.GetComponent<Enemy>() != null){
+			Collider2D enemyHit = Physics2D.OverlapCircle(transform.position,1,1 << LayerMask.NameToLayer("Enemy")); 
+			if(enemyHit != null && enemyHit.GetComponent<Collider2D>() != null){
+				if(enemyHit.gameObject.GetComponent<Enemy>() != null){
 					// 1000 damage is meant to kill any enemy in one touch.
-					hit2.gameObject.GetComponent<Enemy>().Damage(1000);
+					enemyHit.gameObject.GetComponent<Enemy>().Damage(1000);
 				}
 			}
 

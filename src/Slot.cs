@@ -31,8 +31,8 @@ public class Slot : MonoBehaviour {
 	/// clears every marker. For example, index 8 lights column 2 and row 1.
 	/// </summary>
 	public void CheckSlots (int index) {
-		int xx = index % 6;
-		int yy = index / 6;
+		int column = index % 6;
+		int row = index / 6;
 		if (index == -1) {
 			for (int i = 0; i < allSlots.transform.childCount; i++) {
 				allSlots.GetChild(i).GetChild(0).gameObject.SetActive(false);
@@ -42,7 +42,7 @@ public class Slot : MonoBehaviour {
 			for (int i = 0; i < allSlots.transform.childCount; i++) {
 				// Slot objects must be named by their board index, or int.Parse throws.
 				int value = int.Parse(allSlots.GetChild(i).name);
-				if (value % 6 == xx || value / 6 == yy) {
+				if (value % 6 == column || value / 6 == row) {
 					allSlots.GetChild(i).GetChild(0).gameObject.SetActive(true);
 				}
 				else {
@@ -127,15 +127,15 @@ public class Slot : MonoBehaviour {
 			}else {
 				// The index is counted from sibling order, not parsed from the name as in
 				// CheckSlots, so the two must match.
-				int xx = 0;
+				int slotIndex = 0;
 				for (int i = 0; i < allSlots.transform.childCount; i++) {
 					if (allSlots.GetChild(i).gameObject == gameObject) {
 						break;
 					}
-					xx++;
+					slotIndex++;
 				}
 				if (other.gameObject.GetComponent<Unit>() != null) {
-					CheckSlots(xx);
+					CheckSlots(slotIndex);
 				}
 				transform.GetChild(1).gameObject.SetActive(true);
 			}
@@ -154,15 +154,15 @@ public class Slot : MonoBehaviour {
 		{
 		}
 		else {
-			int xx = 0;
+			int slotIndex = 0;
 			for (int i = 0; i < allSlots.transform.childCount; i++) {
 				if (allSlots.GetChild(i).gameObject == gameObject) {
 					break;
 				}
-				xx++;
+				slotIndex++;
 			}
 			if (other.gameObject.GetComponent<Unit>() != null && other.transform.GetComponent<BuffObject>()==null) {
-				CheckSlots(xx);
+				CheckSlots(slotIndex);
 			}
 			transform.GetChild(1).gameObject.SetActive(false);
 		}

@@ -55,8 +55,8 @@ public class SlowObject : MonoBehaviour
     /// </summary>
     public void SetCountDown()
     {
-        GameObject temp = GetComponent<Unit>().spawnerObject;
-        temp.GetComponent<Spawner>().SpawnNewUnit();
+        GameObject spawner = GetComponent<Unit>().spawnerObject;
+        spawner.GetComponent<Spawner>().SpawnNewUnit();
     }
 
     // Update is called once per frame

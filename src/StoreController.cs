@@ -37,28 +37,28 @@ public class StoreController : MonoBehaviour {
 	/// </summary>
 	public void CheckButtons () {
 		for (int i = 0; i < innerPanel.transform.childCount; i++) {
-			GameObject tempUnit=innerPanel.GetChild(i).gameObject;
-			if (tempUnit.GetComponent<StoreUnit>().priceHP <= playerCoin && tempUnit.GetComponent<StoreUnit>().targetHp < tempUnit.GetComponent<StoreUnit>().maxHp) {
-				tempUnit.transform.GetChild(1).GetChild(2).GetComponent<Button>().interactable = true;
+			GameObject unit=innerPanel.GetChild(i).gameObject;
+			if (unit.GetComponent<StoreUnit>().priceHP <= playerCoin && unit.GetComponent<StoreUnit>().targetHp < unit.GetComponent<StoreUnit>().maxHp) {
+				unit.transform.GetChild(1).GetChild(2).GetComponent<Button>().interactable = true;
 			}
 			else {
-				tempUnit.transform.GetChild(1).GetChild(2).GetComponent<Button>().interactable = false;
+				unit.transform.GetChild(1).GetChild(2).GetComponent<Button>().interactable = false;
 			}
-			if (tempUnit.GetComponent<StoreUnit>().priceRATE <= playerCoin && tempUnit.GetComponent<StoreUnit>().targetRate > tempUnit.GetComponent<StoreUnit>().maxRate) {
-				tempUnit.transform.GetChild(2).GetChild(2).GetComponent<Button>().interactable = true;
+			if (unit.GetComponent<StoreUnit>().priceRATE <= playerCoin && unit.GetComponent<StoreUnit>().targetRate > unit.GetComponent<StoreUnit>().maxRate) {
+				unit.transform.GetChild(2).GetChild(2).GetComponent<Button>().interactable = true;
 			}
 			else {
-				tempUnit.transform.GetChild(2).GetChild(2).GetComponent<Button>().interactable = false;
+				unit.transform.GetChild(2).GetChild(2).GetComponent<Button>().interactable = false;
 			}
 		}
 	}
 
 	public void CheckUnit (GameObject unit) {
 	
-		string unitNametemp=unit.GetComponent<StoreUnit>().unitName;
+		string unitName=unit.GetComponent<StoreUnit>().unitName;
 		// Missing keys read as 0, so ResetPrefabs must have run for the values to mean anything.
-		int hp=PlayerPrefs.GetInt(unitNametemp+"_HP");
-		float rate=PlayerPrefs.GetFloat(unitNametemp+"_RATE");
+		int hp=PlayerPrefs.GetInt(unitName+"_HP");
+		float rate=PlayerPrefs.GetFloat(unitName+"_RATE");
 
 		unit.transform.GetChild(1).GetChild(2).GetChild(1).GetChild(1).GetComponent<Text>().text=unit.GetComponent<StoreUnit>().priceHP.ToString();
 
