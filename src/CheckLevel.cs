@@ -24,7 +24,7 @@ public class CheckLevel : MonoBehaviour {
 		Check ();
 
 		GetComponent<Button> ().onClick.AddListener (() => {
-			ClickEvet();
+			ClickEvent();
 		});
 	}
 
@@ -81,7 +81,7 @@ public class CheckLevel : MonoBehaviour {
 		CharacterChooser.characterIndex = characterMap;
 	}
 
-	public void ClickEvet(){
+	public void ClickEvent(){
 		// Game Settings
 		CreateCharacterMap (index);
 

@@ -72,7 +72,7 @@ public class StoreController : MonoBehaviour {
 		}
 		if (initFlag == true) {
 			Button btnHp=unit.transform.GetChild(1).GetChild(2).GetComponent<Button>();
-			btnHp.onClick.AddListener(() => { unit.GetComponent<StoreUnit>().UpgadeHP(); });
+			btnHp.onClick.AddListener(() => { unit.GetComponent<StoreUnit>().UpgradeHP(); });
 		}
 
 		if (hp >= unit.GetComponent<StoreUnit>().maxHp) {
@@ -94,7 +94,7 @@ public class StoreController : MonoBehaviour {
 		}
 		if (initFlag == true) {
 			Button btnRate=unit.transform.GetChild(2).GetChild(2).GetComponent<Button>();
-			btnRate.onClick.AddListener(() => { unit.GetComponent<StoreUnit>().UpgrateRATE(); });
+			btnRate.onClick.AddListener(() => { unit.GetComponent<StoreUnit>().UpgradeRATE(); });
 		}
 		
 		// A lower rate is better, so the rate is maxed out when the saved rate reaches maxRate or

@@ -77,7 +77,7 @@ public class StoreUnit : MonoBehaviour {
         }
     }
 
-    public void UpgadeHP()
+    public void UpgradeHP()
     {
 
 		Transform upgrade=Instantiate(Resources.Load<Transform>("Upgrade"));
@@ -95,7 +95,7 @@ public class StoreUnit : MonoBehaviour {
 		GameObject.Find("Main Camera").GetComponent<StoreController>().CheckButtons();
     }
 	
-    public void UpgrateRATE()
+    public void UpgradeRATE()
     {
 		Transform upgrade=Instantiate(Resources.Load<Transform>("Upgrade"));
 		upgrade.transform.SetParent(transform.GetChild(0));
