@@ -174,7 +174,9 @@ public class TutorialManager : MonoBehaviour {
 		if (currentTutorial != -1) {
 			shouldShowTutorial = false;
 			StartTime = Time.realtimeSinceStartup;
-			if (lerpRoutine != null) StopCoroutine (lerpRoutine);
+			if (lerpRoutine != null) {
+				StopCoroutine (lerpRoutine);
+			}
 			lerpCounter = 0.0f;
 				TutorialPanel.SetActive (false);
 				tutorials [currentTutorial].PassTutorial ();
